@@ -11,6 +11,8 @@ namespace Brimeto.GpsDataFeedService
 		public enum DeviceTypes { iLM3100 = 1, iLM4500 = 2 };                   // Device Type
 		public static DeviceTypes DeviceType = DeviceTypes.iLM3100;
 
+		public static string ServerAddress = null;                                // iWM address, when set
+
 		public static string PIPE_NAME = "BrimetoPipe";            // Named Pipe Pipe
 
 		//Defines the constants
@@ -24,6 +26,7 @@ namespace Brimeto.GpsDataFeedService
 		private const string Regkeyname = "HKEY_LOCAL_MACHINE" + @"\software\Brimeto\GpsDataFeedService";
 
 		private const string RegDeviceType = "DeviceType";
+		private const string RegServerAddress = "ServerAddress";
 		////If the value in the subkey does not exist, loads up the default value
 		public static void LoadDefaultValues()
 		{
@@ -43,6 +46,8 @@ namespace Brimeto.GpsDataFeedService
 			{
 				DeviceType = DeviceTypes.iLM4500;
 			}
+
+			ServerAddress = (string)Registry.GetValue(Regkeyname, RegServerAddress, null);
 
 		}
 

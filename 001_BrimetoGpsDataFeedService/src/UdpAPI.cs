@@ -39,6 +39,11 @@ namespace Brimeto.GpsDataFeedService
 				servr_addr = IPAddress.Parse(iWM_SERVER_ADDRESS_45xx);
 			}
 
+			if (!String.IsNullOrEmpty(ConfigSettings.ServerAddress))
+			{
+				servr_addr = IPAddress.Parse(ConfigSettings.ServerAddress);
+			}
+
 
 
 			return 1;

@@ -1,0 +1,10 @@
+using System;
+
+namespace Brimeto.GpsDataFeedService.InterProcessComm
+{
+    public interface IChannelManager
+    {
+        void Initialize();
+        void Stop();
+    }
+}
