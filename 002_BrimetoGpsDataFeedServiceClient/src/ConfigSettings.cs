@@ -320,8 +320,34 @@ namespace Brimeto.GpsDataFeedServiceClient
             }
         }
 
+        // Writes the config file that LoadFromFile reads.
         public static void WrtieToFile()
         { 
+            XmlDocument xmlDoc = new XmlDocument();
+            xmlDoc.AppendChild(xmlDoc.CreateXmlDeclaration("1.0", "utf-8", null));
+            XmlElement root = (XmlElement)xmlDoc.AppendChild(xmlDoc.CreateElement("GpsDataFeedServiceClientConf"));
+            for (int i = 0; i < MAXVPORTS; i++)
+            {
+                AddXmlElement(root, "VPORT" + (i + 1), "name", VPortNames[i], "enabled", VPortEnabled[i].ToString(),
+                              "baudRate", VPortBaudRates[i].ToString(), "parity", VPortParity[i].ToString());
+            }
+            AddXmlElement(root, "NMEASettings", "sampleRate", NMEA_RATE.ToString(), "RMCEnabled", RMCEnabled.ToString(),
+                          "GGAEnabled", GGAEnabled.ToString(), "GSAEnabled", GSAEnabled.ToString(), "GSVEnabled", GSVEnabled.ToString());
+            AddXmlElement(root, "Logging", "Enabled", LoggingEnabled.ToString(), "FileName", LoggingFileName);
+            AddXmlElement(root, "DeviceType", "name", DeviceType.ToString());
+
+            Directory.CreateDirectory(GetConfigFilePath());
+            xmlDoc.Save(GetConfigFileNameWithPath());
+        }
+
+        private static void AddXmlElement(XmlElement _parent, String _name, params String[] _attributes)
+        {
+            XmlElement element = _parent.OwnerDocument.CreateElement(_name);
+            for (int i = 0; i < _attributes.Length; i += 2)
+            {
+                element.SetAttribute(_attributes[i], _attributes[i + 1]);
+            }
+            _parent.AppendChild(element);
         }
 
         private static void ConfigVPortFromXml(XmlElement _element, int _portNum)
