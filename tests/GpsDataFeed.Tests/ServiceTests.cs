@@ -45,8 +45,6 @@ namespace GpsDataFeed.Tests
         [Fact]
         public void ModemAnswersOnTheSettingsAddressUpdateRmcAndRssi()
         {
-            for (int i = 0; i < 50 && UDPReceiveriWM.RSSI_Signal_Strength == 0; i++)
-                Thread.Sleep(100);
             Assert.Equal(RMC, UDPReceiveriWM.RMC);
             Assert.Equal(GSV2, UDPReceiveriWM.GSV2);
             Assert.Equal(-77, UDPReceiveriWM.RSSI_Signal_Strength);
