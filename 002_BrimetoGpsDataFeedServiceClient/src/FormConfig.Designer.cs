@@ -71,12 +71,6 @@ namespace Brimeto.GpsDataFeedServiceClient
             // columnParity
             // 
             this.columnParity.HeaderText = "Parity";
-            this.columnParity.Items.AddRange(new object[] {
-            "None",
-            "Odd",
-            "Even",
-            "Mark",
-            "Space"});
             this.columnParity.Name = "columnParity";
             this.columnParity.Width = 80;
             // 

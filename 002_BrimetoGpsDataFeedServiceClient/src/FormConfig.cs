@@ -15,6 +15,7 @@ namespace Brimeto.GpsDataFeedServiceClient
         public FormConfig(bool _bFirstTime)
         {
             InitializeComponent();
+            columnParity.Items.AddRange(PARITY_NAMES);
 
             for (int i = 0; i < ConfigSettings.MAXVPORTS; i++)
             {

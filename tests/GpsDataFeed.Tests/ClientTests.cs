@@ -134,7 +134,7 @@ namespace GpsDataFeed.Tests
             ports[2].Port.Delete();
 
             Assert.Equal(5, list.Items.Count);
-            string[] row = Array.ConvertAll(new int[6], i => "");
+            string[] row = new string[6];
             for (int i = 0; i < 6; i++)
                 row[i] = list.Items[2].SubItems[i].Text;
             Assert.Equal(new[] { "3", "INFOCOM2", "True", "3600", "Even", "True" }, row);
