@@ -36,7 +36,7 @@ namespace Brimeto.GpsDataFeedService
 				Registry.SetValue(Regkeyname, RegDeviceType, "3100");
 			}
 
-			string str = (string)Registry.GetValue(Regkeyname, RegDeviceType, null);
+			string str = Convert.ToString(Registry.GetValue(Regkeyname, RegDeviceType, null));
 
 			if (str.Trim() == "3100")
 			{

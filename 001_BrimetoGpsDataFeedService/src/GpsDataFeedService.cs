@@ -52,9 +52,19 @@ namespace Brimeto.GpsDataFeedService
             base.OnShutdown();
         }
 
+        protected override void OnPause()
+        {
+            UDPSender.GetInstance().Stop();
+            UDPReceiveriWM.GetInstance().Stop();
+            base.OnPause();
+        }
+
         protected override void OnContinue()
         {
             // Perform continue operations.
+            UdpAPI.InitUDPSocketiWM();
+            UDPSender.GetInstance().Start();
+            UDPReceiveriWM.GetInstance().Start();
             base.OnContinue();
         }
 

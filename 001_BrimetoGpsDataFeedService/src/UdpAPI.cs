@@ -57,6 +57,7 @@ namespace Brimeto.GpsDataFeedService
 				{
 					g_GPS_sckt.Shutdown(SocketShutdown.Both);
 					g_GPS_sckt.Close();
+					g_GPS_sckt = null;
 				}
 			}
 			catch (Exception e)
@@ -94,8 +95,9 @@ namespace Brimeto.GpsDataFeedService
 					return sent;
 				}
 			}
-			catch (Exception)
+			catch (Exception e)
 			{
+				Log.ErrorS("UDPSend ERR", e);
 			}
 			return 0;
 		}

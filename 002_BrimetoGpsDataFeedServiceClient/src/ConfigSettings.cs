@@ -199,14 +199,19 @@ namespace Brimeto.GpsDataFeedServiceClient
             {
                 XmlDocument xmlDoc = new XmlDocument();
                 xmlDoc.XmlResolver = null;
-                FileStream fs      = new FileStream(GetConfigFileNameWithPath(), FileMode.Open);
-                xmlDoc.Load(fs);
-                fs.Close();
+                using (FileStream fs = new FileStream(GetConfigFileNameWithPath(), FileMode.Open))
+                {
+                    xmlDoc.Load(fs);
+                }
 
                 XmlNodeList nodeList  = ((XmlElement)xmlDoc.DocumentElement).ChildNodes;
                 foreach (XmlNode node in nodeList)
                 {
-                    XmlElement element = (XmlElement)node;
+                    XmlElement element = node as XmlElement;
+                    if (element == null)
+                    {
+                        continue;
+                    }
                     if (element.Name == "VPORT1")
                     {
                         ConfigVPortFromXml(element, 1);

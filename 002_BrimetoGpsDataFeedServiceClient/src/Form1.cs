@@ -136,9 +136,12 @@ namespace Brimeto.GpsDataFeedServiceClient
                             {
                                 Log.DebugS(str);
                             }
-                            if (bPortsValid)
+                            lock (ports)
                             {
-                                WriteToComPorts(str);
+                                if (bPortsValid)
+                                {
+                                    WriteToComPorts(str);
+                                }
                             }
 
                             clientConnection.Close();
@@ -249,7 +252,7 @@ namespace Brimeto.GpsDataFeedServiceClient
                     {
                         clientConnection.Dispose();
                     }
-                    bStopThread = true;
+                    Thread.Sleep(1000);
                 }
                 
 
@@ -506,7 +509,10 @@ namespace Brimeto.GpsDataFeedServiceClient
                                                    ConfigSettings.COMPANY_CAPTION, MessageBoxButtons.YesNo);
             if (result == DialogResult.Yes)
             {
-                DeleteVirtualConnections();
+                lock (ports)
+                {
+                    DeleteVirtualConnections();
+                }
 
                 FormConfig dlg = new FormConfig(false);
                 dlg.ShowDialog();
@@ -520,6 +526,14 @@ namespace Brimeto.GpsDataFeedServiceClient
                 {
                     bPortsValid = true;
 
+                    if (m_Thread == null)
+                    {
+                        clientConnection = new ClientPipeConnection(ConfigSettings.PIPE_NAME,".");
+                        m_Thread = new Thread(new ThreadStart(GetDataThread));
+                        m_Thread.Name = "Get Data Thread";
+
+                        m_Thread.Start();
+                    }
                 }
 
             }

@@ -35,6 +35,7 @@ namespace Brimeto.GpsDataFeedServiceClient
         {
             m_vPort = vPort;
             m_iPortNum = _portNum;
+            m_vPort.DeleteOnExit = true;
         }
 
         /// <summary>
@@ -56,9 +57,9 @@ namespace Brimeto.GpsDataFeedServiceClient
                     MessageBox.Show("Opening a COM port for Virutal Port " + m_iPortNum + " failed.  Please close other application using the COM port then restart this application");
                     return false;
                 }
-
-                m_vPort.Baudrate = BaudRate;
             }
+
+            m_vPort.Baudrate = BaudRate;
 
             return true;
         }

@@ -59,7 +59,7 @@ namespace GpsDataFeed.Tests
         public void ClientWritesEnabledSentencesToEnabledPortsAndShowsTheSignal()
         {
             string log = Path.Combine(m_fixture.Home, "client.log");
-            File.WriteAllText(ConfigFile, "<Conf>"
+            File.WriteAllText(ConfigFile, "<Conf><!-- a comment is skipped -->"
                 + "<VPORT1 name=\"TESTCOM1\" enabled=\"true\" baudRate=\"4800\" parity=\"0\" />"
                 + "<VPORT2 name=\"TESTCOM2\" enabled=\"false\" baudRate=\"4800\" parity=\"0\" />"
                 + "<VPORT3 name=\"TESTCOM3\" enabled=\"true\" baudRate=\"9600\" parity=\"2\" />"
@@ -84,6 +84,45 @@ namespace GpsDataFeed.Tests
             Field<ToolStripMenuItem>(form, "exitToolStripMenuItem").PerformClick();
             Assert.False(File.Exists(Port("TESTCOM1")));
             Assert.False(File.Exists(Port("TESTCOM3")));
+        }
+
+        [Fact]
+        public void PortNamedInConfigAfterAFailedStartGetsTheSentences()
+        {
+            File.WriteAllText(ConfigFile, "<Conf><VPORT1 name=\"\" enabled=\"true\" baudRate=\"4800\" parity=\"0\" />"
+                + "<VPORT2 name=\"B2\" enabled=\"false\" baudRate=\"4800\" parity=\"0\" /><VPORT3 name=\"B3\" enabled=\"false\" baudRate=\"4800\" parity=\"0\" />"
+                + "<VPORT4 name=\"B4\" enabled=\"false\" baudRate=\"4800\" parity=\"0\" /><VPORT5 name=\"B5\" enabled=\"false\" baudRate=\"4800\" parity=\"0\" />"
+                + "<NMEASettings sampleRate=\"1\" RMCEnabled=\"true\" GGAEnabled=\"false\" GSAEnabled=\"false\" GSVEnabled=\"false\" /></Conf>");
+            // answers the message boxes with Yes and names port 1 in the Config dialog
+            System.Windows.Forms.Timer user = new System.Windows.Forms.Timer { Interval = 200 };
+            user.Tick += delegate
+            {
+                foreach (Form open in Application.OpenForms)
+                {
+                    if (open is FormConfig)
+                    {
+                        Field<DataGridView>(open, "dataGridViewPorts").Rows[0].Cells[1].Value = "FIXEDCOM";
+                        Field<Button>(open, "buttonOK").PerformClick();
+                        return;
+                    }
+                    if (open.Modal)
+                    {
+                        open.DialogResult = DialogResult.Yes;
+                        return;
+                    }
+                }
+            };
+            user.Start();
+            File.Delete(Port("FIXEDCOM"));
+            Form1 form = new Form1();
+            form.Show();
+            Assert.False(form.bPortsValid);
+
+            Field<ToolStripMenuItem>(form, "configToolStripMenuItem").PerformClick();
+            user.Stop();
+            Thread.Sleep(2500);
+            Assert.StartsWith(ServiceTests.RMC, File.ReadAllText(Port("FIXEDCOM")));
+            Field<ToolStripMenuItem>(form, "exitToolStripMenuItem").PerformClick();
         }
 
         [Fact]
