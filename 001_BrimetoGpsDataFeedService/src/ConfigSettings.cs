@@ -23,7 +23,7 @@ namespace Brimeto.GpsDataFeedService
 
 		// Registry key for application registry parameters
 		private const string REGsubkey = @"software\Brimeto\GpsDataFeedService";
-		private const string Regkeyname = "HKEY_LOCAL_MACHINE" + @"\software\Brimeto\GpsDataFeedService";
+		private const string Regkeyname = localMachineRoot + @"\" + REGsubkey;
 
 		private const string RegDeviceType = "DeviceType";
 		private const string RegServerAddress = "ServerAddress";

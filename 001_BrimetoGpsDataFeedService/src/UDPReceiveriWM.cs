@@ -104,13 +104,13 @@ namespace Brimeto.GpsDataFeedService
                                 if(m_recvBytes[1] ==(byte)UDPIndex.UDPINDEX_NAV)
                                 {
                                     for (int i = 0; i < navBytes.Length; i++)
-                                        navBytes[i] = (byte)m_recvBytes[i];
+                                        navBytes[i] = m_recvBytes[i];
                                     m_lastPacketReceived = (int)UDPIndex.UDPINDEX_NAV;
                                 }
                                 else
                                 {
                                     for (int i = 0; i < statBytes.Length; i++)
-                                        statBytes[i] = (byte)m_recvBytes[i];
+                                        statBytes[i] = m_recvBytes[i];
                                     RMCstring = iWM3150.MakeRMCstring(navBytes, statBytes);
                                     GGAstring = iWM3150.MakeGGAString(navBytes, statBytes);
                                     GSAstring = iWM3150.MakeGSAString(navBytes, statBytes);

@@ -73,9 +73,8 @@ namespace Brimeto.GpsDataFeedService
 				{
 					IPEndPoint iep2 = new IPEndPoint(servr_addr,
 						iWM_SERVER_PORT);
-					byte[] data = new byte[1024];
 					string stringData = "\x11\x01";
-					data = System.Text.Encoding.ASCII.GetBytes(stringData);
+					byte[] data = System.Text.Encoding.ASCII.GetBytes(stringData);
 					int sent = g_GPS_sckt.SendTo(data, data.Length,
 						SocketFlags.None, iep2);
 
@@ -108,8 +107,7 @@ namespace Brimeto.GpsDataFeedService
 			{
 				if (g_GPS_sckt != null)
 				{
-					IPEndPoint iep1 = new IPEndPoint(IPAddress.Any, 0);
-					EndPoint ep1 = (EndPoint)iep1;
+					EndPoint ep1 = new IPEndPoint(IPAddress.Any, 0);
 
 					int recv = g_GPS_sckt.ReceiveFrom(content, ref ep1);
 					return recv;
