@@ -204,7 +204,7 @@ namespace Brimeto.GpsDataFeedServiceClient
                     xmlDoc.Load(fs);
                 }
 
-                XmlNodeList nodeList  = ((XmlElement)xmlDoc.DocumentElement).ChildNodes;
+                XmlNodeList nodeList  = xmlDoc.DocumentElement.ChildNodes;
                 foreach (XmlNode node in nodeList)
                 {
                     XmlElement element = node as XmlElement;
@@ -358,11 +358,10 @@ namespace Brimeto.GpsDataFeedServiceClient
         private static void ConfigVPortFromXml(XmlElement _element, int _portNum)
         {
 
-            XmlElement element = _element;
             int idx            = _portNum - 1;
-            VPortNames[idx] = element.Attributes["name"].Value;
+            VPortNames[idx] = _element.Attributes["name"].Value;
 
-            String val = element.Attributes["enabled"].Value;
+            String val = _element.Attributes["enabled"].Value;
             if (val.Trim().ToUpper().Equals("TRUE"))
             {
                 VPortEnabled[idx] = true;
@@ -372,11 +371,11 @@ namespace Brimeto.GpsDataFeedServiceClient
                 VPortEnabled[idx] = false;
             }
 
-            val                  = element.Attributes["baudRate"].Value;
+            val                  = _element.Attributes["baudRate"].Value;
             int baudRate         = Int32.Parse(val);
             VPortBaudRates[idx]  = baudRate;
 
-            val                  = element.Attributes["parity"].Value;
+            val                  = _element.Attributes["parity"].Value;
             int parity           = Int32.Parse(val);
 
             VPortParity[idx]     = parity;

@@ -81,7 +81,7 @@ namespace Brimeto.GpsDataFeedServiceClient
 
 
 
-            ports = new VirtualPort[5];
+            ports = new VirtualPort[ConfigSettings.MAXVPORTS];
             CreateVirtualConnections();
 
             if (OpenComPorts())
@@ -368,14 +368,14 @@ namespace Brimeto.GpsDataFeedServiceClient
             ports[3] = new VirtualPort(this.axVSPortAx4, 4);
             ports[4] = new VirtualPort(this.axVSPortAx5, 5);
 
-            for (int i = 0; i < 5; i++)
+            for (int i = 0; i < ConfigSettings.MAXVPORTS; i++)
             {
                 ports[i].Port.Delete();
             }
             ports[0].Port.ResetBus();
 
 
-            for (int i = 0; i < 5; i++)
+            for (int i = 0; i < ConfigSettings.MAXVPORTS; i++)
             {
 
                 ports[i].PortName = ConfigSettings.VPortNames[i];
@@ -454,7 +454,7 @@ namespace Brimeto.GpsDataFeedServiceClient
 
             bPortsValid = false;
 
-            for (int i = 0; i < 5; i++)
+            for (int i = 0; i < ConfigSettings.MAXVPORTS; i++)
             {
 
                 ports[i].Port.PurgeQueue();
@@ -468,7 +468,7 @@ namespace Brimeto.GpsDataFeedServiceClient
         private bool OpenComPorts()
         {
 
-            for (int i = 0; i < 5; i++)
+            for (int i = 0; i < ConfigSettings.MAXVPORTS; i++)
             {
                 if (ports[i].Enabled)
                 {

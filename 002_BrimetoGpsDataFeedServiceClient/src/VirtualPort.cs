@@ -51,8 +51,7 @@ namespace Brimeto.GpsDataFeedServiceClient
 
             if (!m_vPort.CreatePort(m_sPortName))
             {
-                bool b = m_vPort.Attach(m_sPortName);               
-                if (!b)
+                if (!m_vPort.Attach(m_sPortName))
                 {
                     MessageBox.Show("Opening a COM port for Virutal Port " + m_iPortNum + " failed.  Please close other application using the COM port then restart this application");
                     return false;
